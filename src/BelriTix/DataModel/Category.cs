@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System;
+using System.Runtime.InteropServices;
+
+namespace BelriTix.DataModel
+{
+    /// <summary>
+    /// Groups properties; its size is the child count and its threat count is the children's sum.
+    /// </summary>
+    class Category : DataItem
+    {
+        private IList<DataItem> items;
+        public Category(String _name, [MarshalAs(UnmanagedType.U1)]bool _active) : base(_name, _active)
+        {
+            items = new List<DataItem>();
+        }
+        public Category(String _name) : base(_name)
+        {
+            items = new List<DataItem>();
+        }
+        /// <summary>
+        /// Only Property instances may be added, because GetThreatCount casts every child to
+        /// Property.
+        /// </summary>
+        public void AddProperty(DataItem d)
+        {
+            items.Add(d);
+        }
+        public void RemoveProperty(DataItem d)
+        {
+            items.Remove(d);
+        }
+        public IList<DataItem> GetProperties()
+        {
+            IList<DataItem> resultMethod;
+            resultMethod = items;
+            return resultMethod;
+        }
+        public override int GetDataSize()
+        {
+            int resultMethod;
+            // Counts direct children only; a nested category would count as one.
+            resultMethod = items.Count;
+            return resultMethod;
+        }
+        public override int GetThreatCount()
+        {
+            int resultMethod;
+            int i;
+            IEnumerator<DataItem> enumerator = null;
+            i = 0;
+            enumerator = items.GetEnumerator();
+            try
+            {
+                while (enumerator.MoveNext())
+                {
+                    Property property = (Property)enumerator.Current;
+                    i += property.GetThreatCount();
+                }
+            }
+            finally
+            {
+                if (enumerator != null)
+                {
+                    enumerator.Dispose();
+                }
+            }
+            resultMethod = i;
+            return resultMethod;
+        }
+
+        /// <summary>
+        /// Ignores the handler and stores the children's threat total as text, for example "2" when
+        /// two children report one threat each.
+        /// </summary>
+        public override void Update(APIHandler handler)
+        {
+            value = Convert.ToString(GetThreatCount());
+        }
+    }
+}

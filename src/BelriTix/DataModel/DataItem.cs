@@ -1,0 +1,54 @@
+using System;
+using System.Windows;
+using NLog;
+using System.Runtime.InteropServices;
+
+namespace BelriTix.DataModel
+{
+    /// <summary>
+    /// Base for scan results; value is filled by Update and stays null until then.
+    /// </summary>
+    abstract class DataItem
+    {
+        protected static Logger logger = LogManager.GetCurrentClassLogger();
+        
+        protected String name;
+        protected String value;
+        protected bool active;
+        /// <summary>
+        /// Inactive items are still kept in the model; the flag is only exposed through IsActive.
+        /// </summary>
+        public DataItem(String _name, [MarshalAs(UnmanagedType.U1)]bool _active)
+        {
+            name = _name;
+            active = _active;
+        }
+        public DataItem(String _name)
+        {
+            name = _name;
+            active = true;
+        }
+        public abstract int GetDataSize();
+        public abstract int GetThreatCount();
+        public abstract void Update(APIHandler handler);
+        public String GetName()
+        {
+            String resultMethod;
+            resultMethod = name;
+            return resultMethod;
+        }
+        public String GetValue()
+        {
+            String resultMethod;
+            resultMethod = value;
+            return resultMethod;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool IsActive()
+        {
+            bool resultMethod;
+            resultMethod = active;
+            return resultMethod;
+        }
+    }
+}

@@ -1,0 +1,191 @@
+using System.Collections.Generic;
+using System;
+using MVC;
+using System.Threading;
+using BelriTix.DataModel;
+
+namespace BelriTix
+{
+    /// <summary>
+    /// Holds the scan tree and reports progress through OnChange as each item is updated.
+    /// </summary>
+    class DefaultModel : IModel
+    {
+        private const int MIN_SLEEP_TIME = 500;
+        private const int MAX_SLEEP_TIME = 1500;
+
+        private List<DataItem> data;
+        public event ModelChangeHandler OnChange;
+
+        protected void raise_OnChange(ModelEvent evt)
+        {
+            // Copying the delegate first keeps a listener removed on another thread from causing a
+            // null call between check and invoke.
+            ModelChangeHandler onChange = null;
+            onChange = OnChange;
+            if (onChange != null)
+            {
+                onChange(evt);
+            }
+        }
+
+        /// <summary>
+        /// The random pause of 500 to 1499 ms paces updates; Next excludes the upper bound.
+        /// </summary>
+        private void FireChangeEvent(ModelEvent evt, bool sleep)
+        {
+            Random random = null;
+            // A new Random per call is seeded from the clock, so calls made close together can
+            // repeat the same delay.
+            random = new Random();
+            int time = random.Next(MIN_SLEEP_TIME, MAX_SLEEP_TIME);
+            if (sleep)
+            {
+                Thread.Sleep(time);
+            }
+            raise_OnChange(evt);
+        }
+        /// <summary>
+        /// Top-level order here is the order items are updated and reported; categories must be
+        /// added after their properties so they count them.
+        /// </summary>
+        private void InitData()
+        {
+            Category category = null;
+            data.Add(new Property("IsOnline"));
+            data.Add(new Property("NewestCyteno", false));
+
+            category = new Category("OSPrivacy");
+
+            category.AddProperty(new Property("LoginName"));
+            category.AddProperty(new Property("OSName"));
+            category.AddProperty(new Property("MachineName"));
+
+            data.Add(category);
+
+            category = new Category("ConnectionPrivacy");
+
+            category.AddProperty(new Property("ip"));
+            category.AddProperty(new Property("city"));
+            category.AddProperty(new Property("koords-lat"));
+            category.AddProperty(new Property("isp"));
+            category.AddProperty(new Property("Connections"));
+
+            data.Add(category);
+
+            category = new Category("HistoryPrivacy");
+
+            category.AddProperty(new Property("GGNumber"));
+            category.AddProperty(new Property("ICQNumber"));
+            category.AddProperty(new Property("AIMProfile"));
+            category.AddProperty(new Property("Torrent"));
+
+            data.Add(category);
+
+            data.Add(new Property("ports"));
+            data.Add(new Property("virus"));
+            data.Add(new Property("spy"));
+            data.Add(new Property("Features", false));
+        }
+        /// <summary>
+        /// Categories count their children and properties count themselves, so this is the progress
+        /// total sent before the scan.
+        /// </summary>
+        private int GetDataSize()
+        {
+            int resultMethod;
+            int result;
+            DataItem item = null;
+            result = 0;
+            List<DataItem>.Enumerator enumerator = data.GetEnumerator();
+            while (enumerator.MoveNext())
+            {
+                item = enumerator.Current;
+                result = result + item.GetDataSize();
+            }
+            resultMethod = result;
+            return resultMethod;
+        }
+        private int GetThreatCount()
+        {
+            int resultMethod;
+            int result;
+            DataItem item = null;
+            result = 0;
+            List<DataItem>.Enumerator enumerator = data.GetEnumerator();
+            while (enumerator.MoveNext())
+            {
+                item = enumerator.Current;
+                result = result + item.GetThreatCount();
+            }
+            resultMethod = result;
+            return resultMethod;
+        }
+
+        public DefaultModel()
+        {
+            data = new List<DataItem>();
+            InitData();
+        }
+        /// <summary>
+        /// Blocks the calling thread for the whole scan because of the sleeps between updates.
+        /// </summary>
+        public void UpdateData()
+        {
+            DataItem currItem;
+            IEnumerator<DataItem> propertyEnumerator;
+            Property property;
+            APIHandler handler = null;
+            currItem = null;
+            propertyEnumerator = null;
+            property = null;
+            try
+            {
+                // The total is sent before the server lookup, so listeners get a size even when
+                // every server is offline.
+                FireChangeEvent(new ModelEvent(GetDataSize(), EventType.strength), false);
+                handler = new APIHandler();
+                List<DataItem>.Enumerator itemEnumerator = data.GetEnumerator();
+                while (itemEnumerator.MoveNext())
+                {
+                    currItem = itemEnumerator.Current;
+                    // Exact type match: a subclass of Category would not have its children
+                    // updated.
+                    if (currItem.GetType().ToString() == typeof(Category).ToString())
+                    {
+                        // Children update before the category itself so the category's threat
+                        // count sums fresh results.
+                        propertyEnumerator = ((Category)currItem).GetProperties().GetEnumerator();
+                        try
+                        {
+                            while (propertyEnumerator.MoveNext())
+                            {
+                                property = (Property)propertyEnumerator.Current;
+                                property.Update(handler);
+                                FireChangeEvent(new ModelEvent(property, EventType.update), true);
+                            }
+                        }
+                        finally
+                        {
+                            if (propertyEnumerator != null)
+                            {
+                                propertyEnumerator.Dispose();
+                            }
+                        }
+                    }
+                    // A category's Update only sums its children, so it must follow the child loop
+                    // above.
+                    currItem.Update(handler);
+                    FireChangeEvent(new ModelEvent(currItem, EventType.update), true);
+                }
+                FireChangeEvent(new ModelEvent(GetThreatCount(), EventType.warns), false);
+            }
+            catch (OnlineServerException)
+            {
+                // Only server lookup failure is caught; the text key is resolved by the listener,
+                // and no threat count is sent.
+                FireChangeEvent(new ModelEvent("ServersOffline", EventType.text), false);
+            }
+        }
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Collections;
+using System.Configuration;
+using System.Xml;
+using System.Collections.Generic;
+using System.IO;
+using NLog;
+using Nini.Config;
+using System.Runtime.InteropServices;
+using Microsoft.Win32;
+
+namespace BelriTix
+{
+    /// <summary>
+    /// Reads settings from the app config in the roaming application data folder and from INI files
+    /// cached per file name.
+    /// </summary>
+    class ResourceManager
+    {
+        private static Logger logger = LogManager.GetCurrentClassLogger();
+        /// <summary>
+        /// INI sources are loaded once per file name and kept for the process lifetime; later edits
+        /// to a file are not reread.
+        /// </summary>
+        private static IDictionary<string, IniConfigSource> rms = new Dictionary<string, IniConfigSource>();
+        public const string SERVERS_SECTION = "serversIP";
+        public const string TIMEOUT_KEY = "timeout";
+        public const string LANGUAGE_SECTION = "languages";
+
+        public const string APPLICATION_DIRECTORY = "PrivacyProtector Scanner";
+        public const string APP_CONFIG_NAME = "PrivacyScanner.exe.config";
+
+        /// <summary>
+        /// Relative file names resolve against the application data directory, not the executable's
+        /// directory.
+        /// </summary>
+        private static void TryAdd(string resourceFile)
+        {
+            if (!rms.ContainsKey(resourceFile)) 
+            { 
+                rms.Add(resourceFile, new IniConfigSource(Path.Combine(GetApplicationDirectory(), resourceFile))); 
+            }
+        }
+        private static Configuration GetConfiguration()
+        {
+            ExeConfigurationFileMap map = null;
+            map = new ExeConfigurationFileMap() { ExeConfigFilename = GetPathToConfig() };
+            Configuration cfg = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            return cfg;
+        }
+        private static string GetApplicationDirectory()
+        {
+            string ApplicationDirectory;
+            string ApplicationData = null;
+            ApplicationDirectory = null;
+
+            ApplicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+
+            ApplicationDirectory = Path.Combine(ApplicationData, APPLICATION_DIRECTORY);
+
+            return ApplicationDirectory;
+        }
+        private static string GetPathToConfig()
+        {
+            string pathToConfig = Path.Combine(GetApplicationDirectory(), APP_CONFIG_NAME);
+
+            return pathToConfig;
+        }
+
+        public static string GetAppSettingsValue(string key)
+        {
+            Configuration cfg = null;
+            cfg = GetConfiguration();
+            // Throws if the key is absent, because the indexer returns null for a missing setting.
+            string result = cfg.AppSettings.Settings[key].Value;
+            
+            return result;
+        }
+        /// <summary>
+        /// Collects key/value attributes of every element from the section element up to its
+        /// closing tag, including the section element itself if it has attributes.
+        /// </summary>
+        public static IDictionary GetSection(string section)
+        {
+            XmlTextReader xmlTextReader;
+            Hashtable result = null;
+            xmlTextReader = null;
+            result = new Hashtable();
+            xmlTextReader = new XmlTextReader(GetPathToConfig());
+            // Turns off external entity and DTD resolution while parsing the config file.
+            xmlTextReader.XmlResolver = null;
+            bool inSection = false;
+
+            while (xmlTextReader.Read())
+            {
+                switch (xmlTextReader.NodeType)
+                {
+                    case XmlNodeType.Element:
+                        if (xmlTextReader.Name.Equals(section))
+                            inSection = true;
+                        if (inSection && xmlTextReader.HasAttributes)
+                        {
+                            // Hashtable.Add throws on a duplicate key, so two entries with the
+                            // same key in one section fail the whole read.
+                            result.Add(xmlTextReader.GetAttribute("key"), xmlTextReader.GetAttribute("value"));
+                        }
+                        break;
+                    case XmlNodeType.EndElement:
+                        if (xmlTextReader.Name.Equals(section))
+                        {
+                            inSection = false;
+                            // Returns at the first matching end tag; a later element of the same
+                            // name is never read.
+                            return result;
+                        }
+                        break;
+                    default:
+                        break;
+                }
+            }
+
+            // A missing section yields an empty table rather than an error.
+            return result;
+        }
+
+        public static string GetSectionValue(string key, string section)
+        {
+            // Gives null when the key is not in the section.
+            string result = (string)GetSection(section)[key];
+
+            return result;
+        }
+
+        public static string GetLanguageSectionValue(string key)
+        {
+            string result = GetSectionValue(key, LANGUAGE_SECTION);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Despite the name, this writes to appSettings, not the languages section; remove-then-add
+        /// replaces an existing value without a duplicate-key error.
+        /// </summary>
+        public static void SetLanguageSectionValue(string key, string value)
+        {
+            Configuration cfg = null;
+
+            cfg = GetConfiguration();
+            cfg.AppSettings.Settings.Remove(key);
+            cfg.AppSettings.Settings.Add(key, value);
+
+            try
+            {
+                cfg.Save();
+                // Without the refresh, later ConfigurationManager reads in this process would keep
+                // returning the cached section.
+                ConfigurationManager.RefreshSection("appSettings");
+            }
+            catch (Exception ex)
+            {
+                // Save failures are only logged; the caller is not told the value was not stored.
+                logger.DebugException("Problem z zapisem: ", ex);
+            }
+        }
+
+        /// <summary>
+        /// Returns null when the key is missing, the value is not a string, or access fails; the
+        /// missing-key case surfaces as an exception from rk being null.
+        /// </summary>
+        public static string GetFromLocalMachine(string key, string value)
+        {
+            string resultMethod;
+            string result = null;
+            resultMethod = null;
+            Exception ex = null;
+            try
+            {
+                RegistryKey rk = Registry.LocalMachine.OpenSubKey(key);
+                result = rk.GetValue(value) as string;
+                logger.Debug("w resource" + result);
+                resultMethod = result;
+                return resultMethod;
+            }
+            catch (Exception e)
+            {
+                ex = e;
+                logger.DebugException("Blad podczas odwolania do rejestru " + key + " " + value, ex);
+            }
+            return null;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool IsINIContain(string key, string section, string resourceFile)
+        {
+            bool result = false;
+            TryAdd(resourceFile);
+
+            // Throws if the section is absent, since Configs returns null for an unknown section.
+            result = rms[resourceFile].Configs[section].Contains(key);
+
+            return result;
+        } 
+        
+        public static string GetFromINIFile(string key, string section, string resourceFile)
+        {
+            string result = null;
+            TryAdd(resourceFile);
+
+            result = rms[resourceFile].Configs[section].Get(key);
+
+            return result;
+        }
+    }
+}
