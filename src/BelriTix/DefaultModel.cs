@@ -143,7 +143,7 @@ namespace BelriTix
             {
                 // The total is sent before the server lookup, so listeners get a size even when
                 // every server is offline.
-                FireChangeEvent(new ModelEvent(GetDataSize(), EventType.strength), false);
+                FireChangeEvent(new ModelEvent(GetDataSize(), EventType.SERVERS_COUNT_EVENT), false);
                 handler = new APIHandler();
                 List<DataItem>.Enumerator itemEnumerator = data.GetEnumerator();
                 while (itemEnumerator.MoveNext())
@@ -162,7 +162,7 @@ namespace BelriTix
                             {
                                 property = (Property)propertyEnumerator.Current;
                                 property.Update(handler);
-                                FireChangeEvent(new ModelEvent(property, EventType.update), true);
+                                FireChangeEvent(new ModelEvent(property, EventType.NEW_COUNT_EVENT), true);
                             }
                         }
                         finally
@@ -176,15 +176,15 @@ namespace BelriTix
                     // A category's Update only sums its children, so it must follow the child loop
                     // above.
                     currItem.Update(handler);
-                    FireChangeEvent(new ModelEvent(currItem, EventType.update), true);
+                    FireChangeEvent(new ModelEvent(currItem, EventType.NEW_COUNT_EVENT), true);
                 }
-                FireChangeEvent(new ModelEvent(GetThreatCount(), EventType.warns), false);
+                FireChangeEvent(new ModelEvent(GetThreatCount(), EventType.THREAT_EVENT), false);
             }
             catch (OnlineServerException)
             {
                 // Only server lookup failure is caught; the text key is resolved by the listener,
                 // and no threat count is sent.
-                FireChangeEvent(new ModelEvent("ServersOffline", EventType.text), false);
+                FireChangeEvent(new ModelEvent("ServersOffline", EventType.NO_SERVERS_EVENT), false);
             }
         }
     }

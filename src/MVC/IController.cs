@@ -1,0 +1,9 @@
+using System;
+
+namespace MVC
+{
+    public interface IController
+    {
+        void UpdateModel(String name, Object value);
+    }
+}

@@ -1,0 +1,8 @@
+namespace MVC
+{
+    public interface IModel
+    {
+        event ModelChangeHandler OnChange;
+        void UpdateData();
+    }
+}

@@ -1,0 +1,7 @@
+namespace MVC
+{
+    public interface IView
+    {
+        void OnModelChange(ModelEvent evt);
+    }
+}

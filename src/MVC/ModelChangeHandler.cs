@@ -1,0 +1,4 @@
+namespace MVC
+{
+    public delegate void ModelChangeHandler(ModelEvent evt);
+}
