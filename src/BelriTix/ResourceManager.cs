@@ -111,6 +111,7 @@ namespace BelriTix
                             inSection = false;
                             // Returns at the first matching end tag; a later element of the same
                             // name is never read.
+                            xmlTextReader.Close();
                             return result;
                         }
                         break;
@@ -120,6 +121,7 @@ namespace BelriTix
             }
 
             // A missing section yields an empty table rather than an error.
+            xmlTextReader.Close();
             return result;
         }
 
