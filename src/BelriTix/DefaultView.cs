@@ -1102,6 +1102,7 @@ namespace BelriTix
 		void boxLanguage_SelectionChangeCommitted(object sender, EventArgs e)
 		{
 			ChangeLanguage((String)boxLanguage.SelectedItem);
+			ResourceManager.SetLanguageSectionValue("currentLanguage", (String)boxLanguage.SelectedItem);
 			// The welcome text is painted, not held in a control, so it has to be redrawn to show
 			// the new language.
 			pnlWelcomeText.Refresh();
