@@ -2,7 +2,6 @@ namespace MVC
 {
     public interface IModel
     {
-        event ModelChangeHandler OnChange;
         void UpdateData();
     }
 }
