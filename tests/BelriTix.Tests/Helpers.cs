@@ -17,7 +17,7 @@ namespace BelriTix.Tests
         /// Installs the shipped settings and language files into a new application-data folder, as
         /// run.sh does, with serversIP pointing at server.
         /// </summary>
-        public static string Install(string server)
+        public static void Install(string server)
         {
             string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string dir = Path.Combine(root, ResourceManager.APPLICATION_DIRECTORY);
@@ -28,7 +28,6 @@ namespace BelriTix.Tests
             foreach (string ini in Directory.GetFiles(Path.Combine(shipped, "lang")))
                 File.Copy(ini, Path.Combine(dir, "lang", Path.GetFileName(ini)));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", root);
-            return dir;
         }
 
         public static int FreePort()
