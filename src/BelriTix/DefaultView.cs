@@ -201,12 +201,18 @@ namespace BelriTix
 		{
 			if (btnActive != btnAdvancedPage) {
 				SetButtonState(btnAdvancedPage, ADV_NAVI_BTN, NORMAL);
+			} else {
+				SetButtonState(btnAdvancedPage, ADV_NAVI_BTN, ACTIVE);
 			}
 			if (btnActive != btnBasePage) {
 				SetButtonState(btnBasePage, BASE_NAVI_BTN, NORMAL);
+			} else {
+				SetButtonState(btnBasePage, BASE_NAVI_BTN, ACTIVE);
 			}
 			if (btnActive != btnScanPage) {
 				SetButtonState(btnScanPage, SCAN_NAVI_BTN, NORMAL);
+			} else {
+				SetButtonState(btnScanPage, SCAN_NAVI_BTN, ACTIVE);
 			}		
 		}
 
@@ -904,6 +910,7 @@ namespace BelriTix
 		{
 			btnScan.Enabled = false;
 			btnFix.Enabled = false;
+			btnFixEnabled = false;
 			boxLanguage.Enabled = false;
 			SetRaportLabel(lm.GetScannerReport("in progress"), false);
 			Cursor = Cursors.WaitCursor;
@@ -1114,21 +1121,23 @@ namespace BelriTix
 			gfx = e.Graphics;
 			Font font = new Font("Calibri", 24, FontStyle.Bold);
 			using (font)
+			using (SolidBrush shadow = new SolidBrush(Color.FromArgb(100, Color.Black)))
 			{
 				gfx.TextRenderingHint =  System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-				gfx.DrawString(lm.GetWelcomePage("title"), font, new SolidBrush(Color.FromArgb(100, Color.Black)), 2, 2);
+				gfx.DrawString(lm.GetWelcomePage("title"), font, shadow, 2, 2);
 				gfx.DrawString(lm.GetWelcomePage("title"), font, Brushes.White, 0, 0);
 			}
 			
 			font = new Font("Calibri", 20, FontStyle.Regular);
 			using (font)
+			using (SolidBrush shadow = new SolidBrush(Color.FromArgb(100, Color.Black)))
 			{
 				// The language file stores line breaks as the two characters backslash and n; they
 				// are turned into real newlines here.
 				String desc = lm.GetWelcomePage("desc").Replace("\\n", "\n");
 				// Each string is drawn twice: a translucent black copy offset by 2 pixels as a
 				// shadow, then white on top.
-				gfx.DrawString(desc, font, new SolidBrush(Color.FromArgb(100, Color.Black)), 2, 52);
+				gfx.DrawString(desc, font, shadow, 2, 52);
 				gfx.DrawString(desc, font, Brushes.White, 0, 50);
 			}
 		}
