@@ -180,6 +180,7 @@ namespace BelriTix
             {
                 RegistryKey rk = Registry.LocalMachine.OpenSubKey(key);
                 result = rk.GetValue(value) as string;
+                rk.Close();
                 logger.Debug("w resource" + result);
                 resultMethod = result;
                 return resultMethod;
