@@ -30,7 +30,7 @@ namespace BelriTix.Tests
         }
 
         [Fact]
-        public void AnEmptyServerAnswerLeavesTheThreatCount()
+        public void AnEmptyServerAnswerClearsTheThreatCount()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 5900);
             listener.Start();
@@ -42,7 +42,7 @@ namespace BelriTix.Tests
             listener.Stop();
             ports.Update(handler);
             Assert.Equal("", ports.GetValue());
-            Assert.Equal(1, ports.GetThreatCount());
+            Assert.Equal(0, ports.GetThreatCount());
         }
 
         [Fact]

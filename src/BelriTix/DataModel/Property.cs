@@ -59,11 +59,15 @@ namespace BelriTix.DataModel
                 {
                     result = handler.HandleRequest(name);
                     // A server answer counts as a threat only when non-empty; a null or empty
-                    // answer leaves threatCount unchanged rather than resetting it.
+                    // answer resets threatCount, so a vanished threat stops counting.
                     if (result != null && result != "")
                     {
                         threatCount = 1;
 
+                    }
+                    else
+                    {
+                        threatCount = 0;
                     }
                 }
                 catch (NotSupportedException)
@@ -172,6 +176,14 @@ namespace BelriTix.DataModel
                             else if (Environment.OSVersion.Version.Minor == 1)
                             {
                                 info = "Windows 7";
+                            }
+                            else if (Environment.OSVersion.Version.Minor == 2)
+                            {
+                                info = "Windows 8";
+                            }
+                            else if (Environment.OSVersion.Version.Minor == 3)
+                            {
+                                info = "Windows 8.1";
                             }
                             break;
                     }
