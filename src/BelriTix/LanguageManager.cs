@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Windows;
 using NLog;
-using System.Runtime.InteropServices;
 
 namespace BelriTix
 {
@@ -137,7 +136,6 @@ namespace BelriTix
             return resultMethod;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsTreeViewContain(String key)
         {
             bool resultMethod;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using NLog;
 using Nini.Config;
-using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
 namespace BelriTix
@@ -193,7 +192,6 @@ namespace BelriTix
             return null;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public static bool IsINIContain(string key, string section, string resourceFile)
         {
             bool result = false;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using System.Runtime.InteropServices;
 
 namespace BelriTix.DataModel
 {
@@ -10,7 +9,7 @@ namespace BelriTix.DataModel
     class Category : DataItem
     {
         private IList<DataItem> items;
-        public Category(String _name, [MarshalAs(UnmanagedType.U1)]bool _active) : base(_name, _active)
+        public Category(String _name, bool _active) : base(_name, _active)
         {
             items = new List<DataItem>();
         }

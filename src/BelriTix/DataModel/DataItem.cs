@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using NLog;
-using System.Runtime.InteropServices;
 
 namespace BelriTix.DataModel
 {
@@ -18,7 +17,7 @@ namespace BelriTix.DataModel
         /// <summary>
         /// Inactive items are still kept in the model; the flag is only exposed through IsActive.
         /// </summary>
-        public DataItem(String _name, [MarshalAs(UnmanagedType.U1)]bool _active)
+        public DataItem(String _name, bool _active)
         {
             name = _name;
             active = _active;
@@ -43,7 +42,6 @@ namespace BelriTix.DataModel
             resultMethod = value;
             return resultMethod;
         }
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsActive()
         {
             bool resultMethod;

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using Microsoft.VisualBasic;
 using System.Management;
 using System.Net.NetworkInformation;
@@ -18,7 +17,7 @@ namespace BelriTix.DataModel
         private int threatCount = 0;
         #endregion
 
-        public Property(string _name, [MarshalAs(UnmanagedType.U1)] bool _active)
+        public Property(string _name, bool _active)
             : base(_name, _active) { }
 
         public Property(string _name)
