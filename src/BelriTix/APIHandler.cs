@@ -56,9 +56,7 @@ namespace BelriTix
 
         private string GetURL(String key)
         {
-            string url = null;
-
-            url = HTTP_PROT;
+            string url = HTTP_PROT;
             url += serverIP;
             url += HTTP_API;
             url += key;
@@ -80,16 +78,9 @@ namespace BelriTix
         
         public string HandleRequest(String key)
         {
-            StreamReader sr;
-            HttpWebResponse response;
-            HttpWebRequest request = null;
-            response = null;
-            string result;
-            Encoding encode;
-            Stream resStream = null;
-            encode = null;
-            sr = null;
-            result = null;
+            StreamReader sr = null;
+            HttpWebResponse response = null;
+            string result = null;
             
             // Rewrites the key before validation so the mock keys pass the supported-keys check.
             if(((IList)mockKeys).Contains(key))
@@ -100,15 +91,15 @@ namespace BelriTix
             if(!((IList)apiKeys).Contains(key))
                 throw new NotSupportedException("Klucz " + key + " nie jest wspierany przez api");
             
-            request = WebRequest.Create(GetURL(key)) as HttpWebRequest;
+            HttpWebRequest request = WebRequest.Create(GetURL(key)) as HttpWebRequest;
             // HttpWebRequest.Timeout is in milliseconds, so the setting is read in that unit.
             request.Timeout = Convert.ToInt32(ResourceManager.GetAppSettingsValue("timeout"));
             request.UserAgent = USER_AGENT;
             try
             {
                 response = request.GetResponse() as HttpWebResponse;
-                resStream = response.GetResponseStream();
-                encode = System.Text.Encoding.GetEncoding("utf-8");
+                Stream resStream = response.GetResponseStream();
+                Encoding encode = Encoding.GetEncoding("utf-8");
                 sr = new StreamReader(resStream, encode);
                 result = sr.ReadToEnd();
             }

@@ -21,8 +21,7 @@ namespace BelriTix
         {
             // Copying the delegate first keeps a listener removed on another thread from causing a
             // null call between check and invoke.
-            ModelChangeHandler onChange = null;
-            onChange = OnChange;
+            ModelChangeHandler onChange = OnChange;
             if (onChange != null)
             {
                 onChange(evt);
@@ -34,10 +33,9 @@ namespace BelriTix
         /// </summary>
         private void FireChangeEvent(ModelEvent evt, bool sleep)
         {
-            Random random = null;
             // A new Random per call is seeded from the clock, so calls made close together can
             // repeat the same delay.
-            random = new Random();
+            Random random = new Random();
             int time = random.Next(MIN_SLEEP_TIME, MAX_SLEEP_TIME);
             if (sleep)
             {
@@ -51,7 +49,7 @@ namespace BelriTix
         /// </summary>
         private void InitData()
         {
-            Category category = null;
+            Category category;
             data.Add(new Property("IsOnline"));
             data.Add(new Property("NewestCyteno", false));
 
@@ -93,33 +91,21 @@ namespace BelriTix
         /// </summary>
         private int GetDataSize()
         {
-            int resultMethod;
-            int result;
-            DataItem item = null;
-            result = 0;
-            List<DataItem>.Enumerator enumerator = data.GetEnumerator();
-            while (enumerator.MoveNext())
+            int result = 0;
+            foreach (DataItem item in data)
             {
-                item = enumerator.Current;
                 result = result + item.GetDataSize();
             }
-            resultMethod = result;
-            return resultMethod;
+            return result;
         }
         private int GetThreatCount()
         {
-            int resultMethod;
-            int result;
-            DataItem item = null;
-            result = 0;
-            List<DataItem>.Enumerator enumerator = data.GetEnumerator();
-            while (enumerator.MoveNext())
+            int result = 0;
+            foreach (DataItem item in data)
             {
-                item = enumerator.Current;
                 result = result + item.GetThreatCount();
             }
-            resultMethod = result;
-            return resultMethod;
+            return result;
         }
 
         public DefaultModel()
@@ -132,45 +118,24 @@ namespace BelriTix
         /// </summary>
         public void UpdateData()
         {
-            DataItem currItem;
-            IEnumerator<DataItem> propertyEnumerator;
-            Property property;
-            APIHandler handler = null;
-            currItem = null;
-            propertyEnumerator = null;
-            property = null;
             try
             {
                 // The total is sent before the server lookup, so listeners get a size even when
                 // every server is offline.
                 FireChangeEvent(new ModelEvent(GetDataSize(), EventType.SERVERS_COUNT_EVENT), false);
-                handler = new APIHandler();
-                List<DataItem>.Enumerator itemEnumerator = data.GetEnumerator();
-                while (itemEnumerator.MoveNext())
+                APIHandler handler = new APIHandler();
+                foreach (DataItem currItem in data)
                 {
-                    currItem = itemEnumerator.Current;
                     // Exact type match: a subclass of Category would not have its children
                     // updated.
-                    if (currItem.GetType().ToString() == typeof(Category).ToString())
+                    if (currItem.GetType() == typeof(Category))
                     {
                         // Children update before the category itself so the category's threat
                         // count sums fresh results.
-                        propertyEnumerator = ((Category)currItem).GetProperties().GetEnumerator();
-                        try
+                        foreach (Property property in ((Category)currItem).GetProperties())
                         {
-                            while (propertyEnumerator.MoveNext())
-                            {
-                                property = (Property)propertyEnumerator.Current;
-                                property.Update(handler);
-                                FireChangeEvent(new ModelEvent(property, EventType.NEW_COUNT_EVENT), true);
-                            }
-                        }
-                        finally
-                        {
-                            if (propertyEnumerator != null)
-                            {
-                                propertyEnumerator.Dispose();
-                            }
+                            property.Update(handler);
+                            FireChangeEvent(new ModelEvent(property, EventType.NEW_COUNT_EVENT), true);
                         }
                     }
                     // A category's Update only sums its children, so it must follow the child loop

@@ -936,25 +936,17 @@ namespace BelriTix
 		/// </summary>
 		private void wkrUpdateData_ProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
-			ModelEvent evt = null;
-			String msg = null;
-			DataItem item = null;
-			evt = (ModelEvent) e.UserState;
-			msg = null;
+			ModelEvent evt = (ModelEvent) e.UserState;
 			switch (evt.key) {
 				case EventType.SERVERS_COUNT_EVENT:
 					barProgress.Maximum = (int) evt.value;
 					break;
 				case EventType.NEW_COUNT_EVENT:
-					item = (DataItem) evt.value;
-					TreeNode[] nodes = null;
-					TreeNode node = null;
+					DataItem item = (DataItem) evt.value;
 					// Find searches by node Name across all levels, so the names assigned in
 					// UpdateTree must match the names the model items report; an unmatched name
 					// returns an empty array and only the progress step happens.
-					nodes = treeResult.Nodes.Find(item.GetName(), true);
-					for (int i = 0; i < nodes.Length; i++) {
-						node = nodes[i];
+					foreach (TreeNode node in treeResult.Nodes.Find(item.GetName(), true)) {
 						// The item's class is compared by its full type name string, so renaming
 						// or moving Category or Property silently stops their text from being
 						// appended.
@@ -993,7 +985,7 @@ namespace BelriTix
 					btnFixEnabled = true;
 					break;
 				case EventType.THREAT_EVENT:
-					msg = lm.GetScannerReport("threat");
+					String msg = lm.GetScannerReport("threat");
 					msg += evt.value + "\n";
 					msg += lm.GetScannerReport("fix");
 					SetRaportLabel(msg, true);
@@ -1117,8 +1109,7 @@ namespace BelriTix
 		
 		void pnlWelcomeText_Paint(object sender, PaintEventArgs e)
 		{
-			Graphics gfx = null;
-			gfx = e.Graphics;
+			Graphics gfx = e.Graphics;
 			Font font = new Font("Calibri", 24, FontStyle.Bold);
 			using (font)
 			using (SolidBrush shadow = new SolidBrush(Color.FromArgb(100, Color.Black)))

@@ -16,15 +16,11 @@ namespace BelriTix
         /// </summary>
         private static String getLanguageFromRegister()
         {
-            string registryKeyRoot;
-            String valueName = null;
-            String lang = null;
-            registryKeyRoot = null;
-            valueName = "Language";
-            registryKeyRoot = "\\Microsoft\\Windows" + "\\CurrentVersion\\Uninstall\\PrivacyProtector Scanner";
+            String valueName = "Language";
+            string registryKeyRoot = "\\Microsoft\\Windows" + "\\CurrentVersion\\Uninstall\\PrivacyProtector Scanner";
             String key1 = "SOFTWARE\\Wow6432Node" + registryKeyRoot;
             String key2 = "SOFTWARE" + registryKeyRoot;
-            lang = ResourceManager.GetFromLocalMachine(key2, valueName);
+            String lang = ResourceManager.GetFromLocalMachine(key2, valueName);
             if ( lang == null)
             {
                 lang = ResourceManager.GetFromLocalMachine(key1, valueName);
@@ -55,8 +51,7 @@ namespace BelriTix
         /// </summary>
         public static String InitLanguage()
         {
-            String currLang = null;
-            currLang = ResourceManager.GetAppSettingsValue("currentLanguage");
+            String currLang = ResourceManager.GetAppSettingsValue("currentLanguage");
             // Only an empty setting triggers the fallback; a missing key throws in
             // GetAppSettingsValue instead.
             if (String.Equals(currLang,""))
@@ -75,9 +70,7 @@ namespace BelriTix
         /// </summary>
         public static ICollection GetAvaible()
         {
-            ICollection resultMethod;
-            resultMethod = ResourceManager.GetSection("languages").Keys;
-            return resultMethod;
+            return ResourceManager.GetSection("languages").Keys;
         }
 
         /// <summary>
@@ -86,9 +79,7 @@ namespace BelriTix
         /// </summary>
         public String GetString(String key, String section)
         {
-            String resultMethod;
-            resultMethod = ResourceManager.GetFromINIFile(key, section, langFileName);
-            return resultMethod;
+            return ResourceManager.GetFromINIFile(key, section, langFileName);
         }
         private const String NAVIGATION = "Navigation";
         private const String SCANNER_REPORT = "Scanner Report";
@@ -106,54 +97,38 @@ namespace BelriTix
 
         public String GetNavigation(String key)
         {
-            String resultMethod;
-            resultMethod = GetString(key, NAVIGATION);
-            return resultMethod;
+            return GetString(key, NAVIGATION);
         }        
         public String GetWelcomePage(String key)
         {
-            String resultMethod;
-            resultMethod = GetString(key, WELCOME_PAGE);
-            return resultMethod;
+            return GetString(key, WELCOME_PAGE);
         }
         public String GetScanPage(String key)
         {
-            String resultMethod;
-            resultMethod = GetString(key, SCAN_PAGE);
-            return resultMethod;
+            return GetString(key, SCAN_PAGE);
         }
         public String GetScannerReport(String key)
         {
-            String resultMethod;
-            resultMethod = GetString(key, SCANNER_REPORT);
-            return resultMethod;
+            return GetString(key, SCANNER_REPORT);
         }
 
         public String GetTreeView(String key)
         {
-            String resultMethod;
-            resultMethod = GetString(key, TREE_VIEW);
-            return resultMethod;
+            return GetString(key, TREE_VIEW);
         }
 
         public bool IsTreeViewContain(String key)
         {
-            bool resultMethod;
-            resultMethod = ResourceManager.IsINIContain(key, TREE_VIEW, langFileName);
-            return resultMethod;
+            return ResourceManager.IsINIContain(key, TREE_VIEW, langFileName);
         }
 
         public String GetBasicProtection(String key)
         {
-            String resultMethod;
-            resultMethod = GetString(key, BASIC_PROTECTION);
-            return resultMethod;
+            return GetString(key, BASIC_PROTECTION);
         }
         public String GetAdvancedProtection(String key)
         {
-            String resultMethod;
-            resultMethod = GetString(key, ADVANCED_PROTECTION);
-            return resultMethod;
+            return GetString(key, ADVANCED_PROTECTION);
         }
 
         public void SetLangFileName(String _langName)

@@ -42,22 +42,15 @@ namespace BelriTix
         }
         private static Configuration GetConfiguration()
         {
-            ExeConfigurationFileMap map = null;
-            map = new ExeConfigurationFileMap() { ExeConfigFilename = GetPathToConfig() };
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap() { ExeConfigFilename = GetPathToConfig() };
             Configuration cfg = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
             return cfg;
         }
         private static string GetApplicationDirectory()
         {
-            string ApplicationDirectory;
-            string ApplicationData = null;
-            ApplicationDirectory = null;
+            string applicationData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
-            ApplicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-
-            ApplicationDirectory = Path.Combine(ApplicationData, APPLICATION_DIRECTORY);
-
-            return ApplicationDirectory;
+            return Path.Combine(applicationData, APPLICATION_DIRECTORY);
         }
         private static string GetPathToConfig()
         {
@@ -68,8 +61,7 @@ namespace BelriTix
 
         public static string GetAppSettingsValue(string key)
         {
-            Configuration cfg = null;
-            cfg = GetConfiguration();
+            Configuration cfg = GetConfiguration();
             // Throws if the key is absent, because the indexer returns null for a missing setting.
             string result = cfg.AppSettings.Settings[key].Value;
             
@@ -81,11 +73,8 @@ namespace BelriTix
         /// </summary>
         public static IDictionary GetSection(string section)
         {
-            XmlTextReader xmlTextReader;
-            Hashtable result = null;
-            xmlTextReader = null;
-            result = new Hashtable();
-            xmlTextReader = new XmlTextReader(GetPathToConfig());
+            Hashtable result = new Hashtable();
+            XmlTextReader xmlTextReader = new XmlTextReader(GetPathToConfig());
             // Turns off external entity and DTD resolution while parsing the config file.
             xmlTextReader.XmlResolver = null;
             bool inSection = false;
@@ -145,9 +134,7 @@ namespace BelriTix
         /// </summary>
         public static void SetLanguageSectionValue(string key, string value)
         {
-            Configuration cfg = null;
-
-            cfg = GetConfiguration();
+            Configuration cfg = GetConfiguration();
             cfg.AppSettings.Settings.Remove(key);
             cfg.AppSettings.Settings.Add(key, value);
 
@@ -171,22 +158,16 @@ namespace BelriTix
         /// </summary>
         public static string GetFromLocalMachine(string key, string value)
         {
-            string resultMethod;
-            string result = null;
-            resultMethod = null;
-            Exception ex = null;
             try
             {
                 RegistryKey rk = Registry.LocalMachine.OpenSubKey(key);
-                result = rk.GetValue(value) as string;
+                string result = rk.GetValue(value) as string;
                 rk.Close();
                 logger.Debug("w resource" + result);
-                resultMethod = result;
-                return resultMethod;
+                return result;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                ex = e;
                 logger.DebugException("Blad podczas odwolania do rejestru " + key + " " + value, ex);
             }
             return null;
@@ -194,23 +175,17 @@ namespace BelriTix
 
         public static bool IsINIContain(string key, string section, string resourceFile)
         {
-            bool result = false;
             TryAdd(resourceFile);
 
             // Throws if the section is absent, since Configs returns null for an unknown section.
-            result = rms[resourceFile].Configs[section].Contains(key);
-
-            return result;
+            return rms[resourceFile].Configs[section].Contains(key);
         } 
         
         public static string GetFromINIFile(string key, string section, string resourceFile)
         {
-            string result = null;
             TryAdd(resourceFile);
 
-            result = rms[resourceFile].Configs[section].Get(key);
-
-            return result;
+            return rms[resourceFile].Configs[section].Get(key);
         }
     }
 }

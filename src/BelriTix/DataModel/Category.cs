@@ -31,41 +31,21 @@ namespace BelriTix.DataModel
         }
         public IList<DataItem> GetProperties()
         {
-            IList<DataItem> resultMethod;
-            resultMethod = items;
-            return resultMethod;
+            return items;
         }
         public override int GetDataSize()
         {
-            int resultMethod;
             // Counts direct children only; a nested category would count as one.
-            resultMethod = items.Count;
-            return resultMethod;
+            return items.Count;
         }
         public override int GetThreatCount()
         {
-            int resultMethod;
-            int i;
-            IEnumerator<DataItem> enumerator = null;
-            i = 0;
-            enumerator = items.GetEnumerator();
-            try
+            int i = 0;
+            foreach (Property property in items)
             {
-                while (enumerator.MoveNext())
-                {
-                    Property property = (Property)enumerator.Current;
-                    i += property.GetThreatCount();
-                }
+                i += property.GetThreatCount();
             }
-            finally
-            {
-                if (enumerator != null)
-                {
-                    enumerator.Dispose();
-                }
-            }
-            resultMethod = i;
-            return resultMethod;
+            return i;
         }
 
         /// <summary>

@@ -32,21 +32,15 @@ namespace BelriTix.DataModel
         public abstract void Update(APIHandler handler);
         public String GetName()
         {
-            String resultMethod;
-            resultMethod = name;
-            return resultMethod;
+            return name;
         }
         public String GetValue()
         {
-            String resultMethod;
-            resultMethod = value;
-            return resultMethod;
+            return value;
         }
         public bool IsActive()
         {
-            bool resultMethod;
-            resultMethod = active;
-            return resultMethod;
+            return active;
         }
     }
 }

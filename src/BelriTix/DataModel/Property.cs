@@ -30,12 +30,10 @@ namespace BelriTix.DataModel
             Type type = System.Type.GetType("BelriTix.DataModel.Property");
             string nazwaFunkcji = "Update" + this.name;
 
-            MethodInfo funkcja = null;
-
             // GetMethod finds only public instance methods, so a probe must be public, return
             // string and take no parameters to be picked up; otherwise the name falls through to
             // the server request.
-            funkcja = type.GetMethod(nazwaFunkcji);
+            MethodInfo funkcja = type.GetMethod(nazwaFunkcji);
 
             if (funkcja != null)
             {
@@ -218,7 +216,6 @@ namespace BelriTix.DataModel
             TcpConnectionInformation[] tcpConnections = ipProperties.GetActiveTcpConnections();
             for (int i = 0; i < tcpConnections.Length; i++)
             {
-                TcpConnectionInformation tc = tcpConnections[i];
                 count++;
             }
             threatCount = count;
@@ -228,11 +225,10 @@ namespace BelriTix.DataModel
         
         public string UpdateGGNumber()
         {
-            string result = null;
             // The true argument is passed here and for ICQ but false for AIM; Utility.GetIMProfile
             // is expected to return "not found" when no profile exists, which is the only result
             // treated as safe.
-            result = Utility.GetIMProfile(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Gadu-Gadu 10", true);
+            string result = Utility.GetIMProfile(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Gadu-Gadu 10", true);
             if (result == "not found")
                 threatCount = 0;
             else
@@ -242,8 +238,7 @@ namespace BelriTix.DataModel
 
         public string UpdateICQNumber()
         {
-            string result = null;
-            result = Utility.GetIMProfile(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\ICQ", true);
+            string result = Utility.GetIMProfile(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\ICQ", true);
             if (result == "not found")
                 threatCount = 0;
             else
@@ -253,8 +248,7 @@ namespace BelriTix.DataModel
 
         public string UpdateAIMProfile()
         {
-            string result = null;
-            result = Utility.GetIMProfile((Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Aim\\Settings"),false);
+            string result = Utility.GetIMProfile((Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Aim\\Settings"),false);
             if (result == "not found")
                 threatCount = 0;
             else
@@ -269,7 +263,7 @@ namespace BelriTix.DataModel
         public string UpdateIsOnline()
         {
             string result;
-            if (Utility.IsServerOnline("google.com", Convert.ToInt32(ResourceManager.GetAppSettingsValue("timeout"))) == true)
+            if (Utility.IsServerOnline("google.com", Convert.ToInt32(ResourceManager.GetAppSettingsValue("timeout"))))
             {
                 threatCount = 0;
                 result = "connected";
