@@ -93,7 +93,7 @@ namespace BelriTix
             
             HttpWebRequest request = WebRequest.Create(GetURL(key)) as HttpWebRequest;
             // HttpWebRequest.Timeout is in milliseconds, so the setting is read in that unit.
-            request.Timeout = Convert.ToInt32(ResourceManager.GetAppSettingsValue("timeout"));
+            request.Timeout = Convert.ToInt32(ResourceManager.GetAppSettingsValue(ResourceManager.TIMEOUT_KEY));
             request.UserAgent = USER_AGENT;
             try
             {

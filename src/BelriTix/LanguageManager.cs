@@ -27,17 +27,17 @@ namespace BelriTix
             }
             // Unknown or missing codes give an empty string, which makes InitLanguage fall back to
             // the default language.
-            if (lang == "1036")
+            if (lang == FRENCH_CODE)
             {
-                lang = "French";
+                lang = FRENCH;
             }
-            else if (lang == "1033")
+            else if (lang == ENGLISH_CODE)
             {
-                lang = "English";
+                lang = ENGLISH;
             }
-            else if (lang == "1045")
+            else if (lang == POLISH_CODE)
             {
-                lang = "Polish";
+                lang = POLISH;
             }
             else
             {
@@ -70,7 +70,7 @@ namespace BelriTix
         /// </summary>
         public static ICollection GetAvaible()
         {
-            return ResourceManager.GetSection("languages").Keys;
+            return ResourceManager.GetSection(ResourceManager.LANGUAGE_SECTION).Keys;
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace BelriTix.DataModel
         {
             string result = null;
 
-            Type type = System.Type.GetType("BelriTix.DataModel.Property");
+            Type type = typeof(Property);
             string nazwaFunkcji = "Update" + this.name;
 
             // GetMethod finds only public instance methods, so a probe must be public, return
@@ -263,7 +263,7 @@ namespace BelriTix.DataModel
         public string UpdateIsOnline()
         {
             string result;
-            if (Utility.IsServerOnline("google.com", Convert.ToInt32(ResourceManager.GetAppSettingsValue("timeout"))))
+            if (Utility.IsServerOnline("google.com", Convert.ToInt32(ResourceManager.GetAppSettingsValue(ResourceManager.TIMEOUT_KEY))))
             {
                 threatCount = 0;
                 result = "connected";
