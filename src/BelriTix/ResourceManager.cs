@@ -21,7 +21,7 @@ namespace BelriTix
         /// INI sources are loaded once per file name and kept for the process lifetime; later edits
         /// to a file are not reread.
         /// </summary>
-        private static IDictionary<string, IniConfigSource> rms = new Dictionary<string, IniConfigSource>();
+        private static IDictionary<string, IniConfigSource> iniSources = new Dictionary<string, IniConfigSource>();
         public const string SERVERS_SECTION = "serversIP";
         public const string TIMEOUT_KEY = "timeout";
         public const string LANGUAGE_SECTION = "languages";
@@ -35,9 +35,9 @@ namespace BelriTix
         /// </summary>
         private static void TryAdd(string resourceFile)
         {
-            if (!rms.ContainsKey(resourceFile)) 
+            if (!iniSources.ContainsKey(resourceFile)) 
             { 
-                rms.Add(resourceFile, new IniConfigSource(Path.Combine(GetApplicationDirectory(), resourceFile))); 
+                iniSources.Add(resourceFile, new IniConfigSource(Path.Combine(GetApplicationDirectory(), resourceFile))); 
             }
         }
         private static Configuration GetConfiguration()
@@ -178,14 +178,14 @@ namespace BelriTix
             TryAdd(resourceFile);
 
             // Throws if the section is absent, since Configs returns null for an unknown section.
-            return rms[resourceFile].Configs[section].Contains(key);
+            return iniSources[resourceFile].Configs[section].Contains(key);
         } 
         
         public static string GetFromINIFile(string key, string section, string resourceFile)
         {
             TryAdd(resourceFile);
 
-            return rms[resourceFile].Configs[section].Get(key);
+            return iniSources[resourceFile].Configs[section].Get(key);
         }
     }
 }
